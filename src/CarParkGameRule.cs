@@ -463,14 +463,14 @@ public class CarParkGameRule : MonoBehaviour
         player.SetActive(false);
         Debug.Log("PPPP");
         followCamera.ChangeCameraByName("Camera2");
-        followCamera.target = ((RideTriger)note.data["RideCar"]).car.transform;
+        followCamera.target = ((GoUpTriger)note.data["RideCar"]).car.transform;
     }
 
     void UnRideCar(NotificationCenter.Notification note)
     {
         player.SetActive(true);
 
-        player.transform.position = ((RideTriger)note.data["RideCar"]).transform.position;
+        player.transform.position = ((GoUpTriger)note.data["RideCar"]).transform.position;
         followCamera.ChangeCameraByName("Camera1");
         followCamera.target = player.transform;
 

@@ -90,7 +90,7 @@ public class DancePeople : MonoBehaviour
         return walkTime;
     }
 
-    public void WalkToTarget(Transform[] points, bool isGetIn, bool startWalk)
+    public void WalkToTarget(Transform[] points, bool isGetIn, bool startWalk = false)
 
     {
 

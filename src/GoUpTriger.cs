@@ -32,13 +32,13 @@ public class GoUpTriger : MonoBehaviour
     {
         Hashtable tempData = new Hashtable();
         tempData.Add("RideCar", this);
-        car.GetComponent<VehicleController>().isCanUse = false;
+        car.GetComponent<RCCCarControllerV2>().canControl = false;
         NotificationCenter.DefaultCenter.PostNotification(this, "UnRideCar", tempData);
     }
 
     void DoRide()
     {
-        car.GetComponent<VehicleController>().isCanUse = true;
+        car.GetComponent<RCCCarControllerV2>().canControl = true;
         Hashtable tempData = new Hashtable();
         tempData.Add("RideCar", this);
         NotificationCenter.DefaultCenter.PostNotification(this, "RideCar", tempData);

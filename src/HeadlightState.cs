@@ -1,0 +1,5 @@
+public enum HeadlightState
+{
+    None,
+    On
+}

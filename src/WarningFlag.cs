@@ -1,0 +1,5 @@
+public enum WarningFlag
+{
+    None,
+    Warning
+}
