@@ -116,8 +116,8 @@ public class BusRoadInfo : MonoBehaviour
         CancelInvoke("NextPeople");
         
         
-        // Starts every passenger who has not left yet, from the current index on.
-        for (int i = nowindex ++; i < getOffList.Count; i++)
+        // Starts every passenger who has not left yet, after the current index.
+        for (int i = nowindex + 1; i < getOffList.Count; i++)
         {
             getOffList[i].StartWalkToTarget();
 
@@ -126,15 +126,14 @@ public class BusRoadInfo : MonoBehaviour
 
         for (int i = 0; i < getOffList.Count; i++)
         {
-            if (hasGetOffList[i].walkToTarget)
+            if (getOffList[i].walkToTarget)
             {
-                hasGetOffList[i].SkipWalk();
+                getOffList[i].SkipWalk();
             }
         }
 
 
 
-        nowindex++;
         if (nowindex < getOffList.Count)
         {
             EndGetOff();

@@ -29,7 +29,7 @@ namespace UnityEngine
         static int building;
 
         internal static void Register(GameObject go) { objects.Add(go); }
-        internal static GameObject[] SceneObjects() { return objects.ToArray(); }
+        public static GameObject[] SceneObjects() { return objects.ToArray(); }
 
         // Takes a hierarchy that the host built out of the scene and keeps it as the prefab at path.
         public static GameObject Prefab(string path, GameObject root)

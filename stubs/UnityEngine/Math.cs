@@ -87,7 +87,7 @@ namespace UnityEngine
         {
             float d = radians * Mathf.Rad2Deg % 360;
             if (d < 0) d += 360;
-            return Math.Abs(d - 360) < 1e-3f ? 0 : d;
+            return Math.Abs(d - 360) < 1e-3f || d == 0 ? 0 : d;
         }
 
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
