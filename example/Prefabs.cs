@@ -78,6 +78,7 @@ public static partial class Scenes
         bus.layer = VehicleLayer;
         bus.AddComponent<Rigidbody>();
         bus.AddComponent<RCCCarControllerV2>();
+        bus.AddComponent<BoxCollider>().size = new Vector3(2.5f, 3, 10);
         BusRoadInfo road = Add<BusRoadInfo>("RoadInfo", bus.transform);
         road.list = Points(road.transform, "GetIn", -1.6f, 2, -1, 2, 0, 2, 0, 0);
         road.getOffStartPath = Points(road.transform, "GetOff", 0, 0, 0, 2, -1, 2, -1.6f, 2);

@@ -75,13 +75,12 @@ public static class Program
         Component target = UnityEngine.Object.FindObjectsOfType<Component>().Where(type.IsInstanceOfType).ElementAtOrDefault(index);
         string member = m.Groups[3].Value;
         MethodInfo method = type.GetMethods(All).FirstOrDefault(x => x.Name == member && x.GetParameters().Length == words.Length - 1);
-        if (method == null || !method.IsStatic)
-        {
-            if (target == null) throw new ArgumentException("no active " + type.Name + "[" + index + "]");
-        }
+        MemberInfo field = type.GetMember(member, All).FirstOrDefault(x => x is FieldInfo || x is PropertyInfo);
+        if (method == null && field == null) throw new ArgumentException("no member " + words[0] + " taking " + (words.Length - 1) + " arguments");
+        bool isStatic = method != null ? method.IsStatic : field is FieldInfo ? ((FieldInfo)field).IsStatic : ((PropertyInfo)field).GetMethod.IsStatic;
+        if (target == null && !isStatic) throw new ArgumentException("no active " + type.Name + "[" + index + "]");
         if (method == null)
         {
-            MemberInfo field = type.GetMember(member, All).FirstOrDefault();
             object value = field is FieldInfo ? ((FieldInfo)field).GetValue(target) : ((PropertyInfo)field).GetValue(target);
             Console.WriteLine(words[0] + " = " + Format(value));
             return;
@@ -107,7 +106,13 @@ public static class Program
 
     static string Format(object value)
     {
-        if (value is UnityEngine.Object) return ((UnityEngine.Object)value).name;
+        Component component = value as Component;
+        if (component != null && component.transform.parent != null) return component.transform.parent.name + "/" + component.name;
+        if (value is GameObject || value is Component) return ((UnityEngine.Object)value).name;
+        if (value != null && value.GetType().IsDefined(typeof(SerializableAttribute), false) && value.GetType().IsClass)
+        {
+            return "{" + string.Join(", ", value.GetType().GetFields().Select(f => f.Name + " " + Format(f.GetValue(value)))) + "}";
+        }
         if (value is IEnumerable && !(value is string)) return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Format)) + "]";
         return value == null ? "null" : value.ToString();
     }

@@ -20,6 +20,8 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
+
+        public override string ToString() { return "Material " + color; }
     }
 
     public class Renderer : Component
