@@ -1,0 +1,277 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using static TestGame;
+
+public class RoundTests
+{
+    static void ParkAt(CarParkGameRule rule, Transform place)
+    {
+        rule.userCar.transform.position = place.position;
+        Wait(0.1f);
+    }
+
+    [Fact]
+    public void LevelIconsFollowTheDataAndStartTheLevelByDayOrNight()
+    {
+        Load("Cover");
+        Main.Sington().GetNowLevelData(1).nowStars = 2;
+        Open("LevelSelect");
+        LevelIcon[] icons = Object.FindObjectsOfType<LevelIcon>();
+        Assert.Equal(new[] { 1, 2, 3 }, System.Array.ConvertAll(icons, i => i.level));
+        Assert.Equal(new[] { false, true, true }, System.Array.ConvertAll(icons, i => i.islock));
+        Assert.True(icons[0].stars[1].gameObject.activeSelf);
+        Assert.False(icons[0].stars[2].gameObject.activeSelf);
+        Assert.Equal("digit1", icons[0].levelText.digitImages[0].sprite.name);
+        icons[1].OnClick();
+        Wait(0.1f);
+        Assert.Equal("LevelSelect", Scene);
+        LevelSelect select = Find<LevelSelect>();
+        select.ToggleDayAndNight();
+        select.ToggleDayAndNight();
+        Assert.False(Main.Sington().GetUserData().isDayTime);
+        icons[0].OnClick();
+        Wait(0.1f);
+        Assert.Equal("Loading", Scene);
+        Wait(1.5f);
+        Assert.Equal("ingameNight", Scene);
+        Open("LevelSelect");
+        Find<LevelSelect>().Back();
+        Wait(1.6f);
+        Assert.Equal("Garage", Scene);
+    }
+
+    [Fact]
+    public void RoundStartPlacesTheLevelAndRunsTheClockOnlyWhileDriving()
+    {
+        CarParkGameRule rule = Round(1);
+        List<BusParkMission> stops = rule.levelCreator.motorGetOnAreaList;
+        Assert.Equal(new[] { 2, 0 }, stops.ConvertAll(m => m.getInList.Count));
+        Assert.False(stops[1].gameObject.activeSelf);
+        Assert.False(rule.levelCreator.finalPoint.activeSelf);
+        Assert.Equal(new Vector3(0, 0.05f, -10), rule.userCar.transform.position);
+        Assert.Equal("0/2", rule.uiCtrl.goodText.text);
+        Assert.Equal("01:30", rule.uiCtrl.bestTime.text);
+        Assert.Equal("Exit", Find<ParkingLotArrow>().target.name);
+        float time = rule.time;
+        Wait(1);
+        Assert.Equal(time - 1, rule.time, 2);
+        rule.userCar.canControl = false;
+        Wait(1.1f);
+        Assert.Equal(time - 1, rule.time, 2);
+        Assert.NotNull(GameObject.Find("Tip1(Clone)"));
+        rule.userCar.canControl = true;
+        rule.userCar.transform.position = new Vector3(0, 0, 30);
+        Wait(0.1f);
+        Assert.Same(stops[0].transform, Find<ParkingLotArrow>().target);
+    }
+
+    [Fact]
+    public void StopsLetRidersOffAndPassengersOnThenTheLastStopAndTheFinalPointFollow()
+    {
+        CarParkGameRule rule = Round(1);
+        BusParkMission[] stops = rule.levelCreator.motorGetOnAreaList.ToArray();
+        ParkAt(rule, stops[0].transform);
+        Assert.Same(stops[0], rule.currentParkingMission);
+        Assert.False(rule.userCar.canControl);
+        Wait(1);
+        Assert.True(rule.uiCtrl.skipButton.gameObject.activeSelf);
+        Wait(8);
+        Assert.True(rule.userCar.canControl);
+        Assert.Equal("2/2", rule.uiCtrl.goodText.text);
+        Assert.True(Find<ParkingLotArrow>().gameObject.activeSelf);
+        Assert.True(stops[1].gameObject.activeSelf);
+        rule.userCar.transform.position = new Vector3(20, 0, 80);
+        Wait(0.1f);
+        Assert.True(stops[0] == null);
+        Assert.Equal(1, rule.MissionLeftCount());
+        Assert.Same(stops[1].transform, Find<ParkingLotArrow>().target);
+
+        ParkAt(rule, stops[1].transform);
+        Wait(12);
+        Assert.True(rule.userCar.canControl);
+        Assert.True(rule.busRoadInfo.hasGetOffList.TrueForAll(p => p.HasGetOff()));
+        Assert.True(rule.levelCreator.finalPoint.activeSelf);
+        Assert.Equal("Entrance", Find<ParkingLotArrow>().target.name);
+        ParkAt(rule, rule.levelCreator.finalPoint.transform);
+        Assert.True(rule.iswin);
+    }
+
+    [Theory]
+    [InlineData(0, 0.1f)]
+    [InlineData(0, 2.5f)]
+    [InlineData(1, 0.1f)]
+    [InlineData(1, 2.5f)]
+    [InlineData(1, 7f)]
+    public void SkipEndsBothQueuesAtAnyMoment(int stop, float after)
+    {
+        CarParkGameRule rule = Round(1);
+        BusParkMission[] stops = rule.levelCreator.motorGetOnAreaList.ToArray();
+        if (stop == 1)
+        {
+            ParkAt(rule, stops[0].transform);
+            Wait(9);
+        }
+        ParkAt(rule, stops[stop].transform);
+        Wait(after);
+        rule.OnSkipButtonClick();
+        Wait(stop == 0 ? 3.5f : 1.6f);
+        Assert.True(rule.userCar.canControl);
+        Assert.False(rule.uiCtrl.skipButton.gameObject.activeSelf);
+        Assert.Equal("2/2", rule.uiCtrl.goodText.text);
+        Assert.Equal(stop == 0 ? 2 : 0, rule.busRoadInfo.getOffList.Count);
+    }
+
+    [Fact]
+    public void WithoutAFinalPointTheRoundIsWonOnceTheLastRidersHaveGotOff()
+    {
+        CarParkGameRule rule = Round(3);
+        BusParkMission[] stops = rule.levelCreator.motorGetOnAreaList.ToArray();
+        Assert.Null(rule.levelCreator.finalPoint);
+        Assert.Equal(new[] { 3, 2, 0 }, System.Array.ConvertAll(stops, m => m.getInList.Count));
+        ParkAt(rule, stops[0].transform);
+        Wait(12);
+        Assert.True(rule.userCar.canControl);
+        ParkAt(rule, stops[1].transform);
+        Wait(6);
+        Assert.True(rule.busRoadInfo.detect);
+        Wait(8);
+        Assert.False(rule.busRoadInfo.detect);
+        Assert.True(rule.userCar.canControl);
+        ParkAt(rule, stops[2].transform);
+        Wait(16);
+        Assert.True(rule.iswin);
+    }
+
+    [Theory]
+    [InlineData(100, 0, 3, 300)]
+    [InlineData(100, 1, 3, 200)]
+    [InlineData(50, 0, 1, 100)]
+    [InlineData(100, 3, 3, 0)]
+    public void WinGivesStarsByTimeLeftAndPaysOnlyStarsAboveTheBest(float time, int best, int stars, int starMoney)
+    {
+        CarParkGameRule rule = Round(1);
+        Main.Sington().GetNowLevelData(1).nowStars = best;
+        rule.time = time;
+        NotificationCenter.DefaultCenter.PostNotification(this, "MissionComplete");
+        Assert.Equal(0f, Time.timeScale);
+        Wait(2.1f);
+        Assert.True(rule.uiCtrl.win.activeSelf);
+        Assert.Equal(starMoney + (int)(time * rule.timeRatio), Main.Sington().GetUserData().money);
+        Assert.Equal("" + starMoney, rule.uiCtrl.starBonusText.text);
+        Assert.Equal(System.Math.Max(best, stars), Main.Sington().GetNowLevelData(1).nowStars);
+        Assert.True(Main.Sington().GetNowLevelData(2).isunlcok);
+        Wait(3);
+        Assert.True(Shown("winOverButton"));
+        Assert.Equal(stars == 3, Shown("Star3"));
+    }
+
+    [Theory]
+    [InlineData(1, "Garage", 2)]
+    [InlineData(3, "Cover", 3)]
+    public void NextLevelGoesOnOrBackToCoverAfterTheLast(int level, string scene, int nowlevel)
+    {
+        Round(level).OnNextLevel();
+        Wait(1.6f);
+        Assert.Equal(scene, Scene);
+        Assert.Equal(nowlevel, Main.Sington().GetUserData().nowlevel);
+    }
+
+    [Fact]
+    public void RunningOutOfTimeFailsAndFreezesTheRoundUntilReset()
+    {
+        CarParkGameRule rule = Round(1);
+        rule.time = 0.5f;
+        Wait(0.6f);
+        Assert.Equal("Time Out!", rule.uiCtrl.infoText.text);
+        Wait(1);
+        Assert.True(rule.uiCtrl.fail.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        rule.OnReset();
+        Assert.Equal(1f, Time.timeScale);
+        Wait(1.6f);
+        Assert.Equal("ingameDay", Scene);
+        Assert.NotSame(rule, CarParkGameRule.instanse);
+        Assert.False(CarParkGameRule.instanse.isFail);
+    }
+
+    [Fact]
+    public void PauseCamerasAndMenus()
+    {
+        CarParkGameRule rule = Round(1);
+        rule.ShowPause();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(rule.uiCtrl.pause.activeSelf);
+        rule.HidePause();
+        Wait(1.1f);
+        Assert.False(rule.uiCtrl.pause.activeSelf);
+        rule.CameraNextChange();
+        Assert.Equal("Camera3", rule.followCamera.cameraName);
+        rule.CameraNextChange();
+        Assert.True(rule.followCamera.isFirstPerson);
+        Assert.True(rule.userCarbus.bodyfirst.activeSelf);
+        rule.CameraNextChange();
+        Assert.Equal(0, rule.nowCameraIndex);
+        Assert.True(rule.userCarbus.bodyall.activeSelf);
+        rule.userCar.canControl = false;
+        rule.CameraNextChange();
+        Assert.Equal(0, rule.nowCameraIndex);
+        rule.OnMenu();
+        Wait(1.6f);
+        Assert.Equal("Cover", Scene);
+        Round(1).OnLevelSelect();
+        Wait(1.6f);
+        Assert.Equal("Garage", Scene);
+    }
+
+    [Theory]
+    [InlineData(125.9f, "02:05")]
+    [InlineData(59.99f, "00:59")]
+    public void TimeStrings(float time, string text)
+    {
+        Assert.Equal(text, Round(1).uiCtrl.GetTimeString(time));
+    }
+
+    [Theory]
+    [InlineData(3, 4, 1)]
+    [InlineData(3, 6, 0.75f)]
+    [InlineData(4, 3, 2)]
+    public void NextRiderLeavesSoonerAfterAShorterWalk(float before, float now, float interval)
+    {
+        BusRoadInfo road = Round(1).busRoadInfo;
+        road.getOffList.Add(new GameObject().AddComponent<DancePeople>());
+        road.getOffList.Add(new GameObject().AddComponent<DancePeople>());
+        road.getOffList[0].walkTime = before;
+        road.getOffList[1].walkTime = now;
+        SetField(road, "nowindex", 1);
+        Assert.Equal(interval, road.getNextInterval(), 3);
+    }
+
+    [Fact]
+    public void PeopleCountIsClampedToItsListAndTheLastStopWaitsEmpty()
+    {
+        Load("Cover");
+        Main.Sington().GetNowLevelData(2).peopleCount = new List<int> { 1 };
+        Main.Sington().GetUserData().nowlevel = 2;
+        Open("ingameDay");
+        Assert.Equal(new[] { 1, 1, 0 }, CarParkGameRule.instanse.levelCreator.motorGetOnAreaList.ConvertAll(m => m.getInList.Count));
+    }
+
+    [Fact]
+    public void PassengersAreOnOnceBoardedAndOffOnceTheyHaveLeft()
+    {
+        CarParkGameRule rule = Round(1);
+        DancePeople person = rule.levelCreator.motorGetOnAreaList[0].getInList[0];
+        Assert.False(person.HasGetOn());
+        person.WalkToTarget(rule.busRoadInfo.list, true, true);
+        Assert.False(person.HasGetOn());
+        person.SkipWalk();
+        Assert.True(person.HasGetOn());
+        Assert.False(person.HasGetOff());
+        person.WalkToTarget(rule.busRoadInfo.getOffStartPath, false, true);
+        Assert.True(person.HasGetOn());
+        Assert.False(person.HasGetOff());
+        person.SkipWalk();
+        Assert.True(person.HasGetOff());
+    }
+}
