@@ -65,7 +65,8 @@ public static class Program
     }
 
     // Type.Member [args] or Type[N].Member: calls the method, public or not, on the N-th active
-    // component of the type (a context menu runs as the editor runs it), or prints the field.
+    // component of the type (a context menu runs as the editor runs it), or prints the field;
+    // Type.field = VALUE sets the field first, as the Inspector would.
     static void Call(string[] words)
     {
         Match m = Regex.Match(words[0], @"^(\w+)(?:\[(\d+)\])?\.(\w+)$");
@@ -74,11 +75,16 @@ public static class Program
         int index = m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0;
         Component target = UnityEngine.Object.FindObjectsOfType<Component>().Where(type.IsInstanceOfType).ElementAtOrDefault(index);
         string member = m.Groups[3].Value;
-        MethodInfo method = type.GetMethods(All).FirstOrDefault(x => x.Name == member && x.GetParameters().Length == words.Length - 1);
+        bool assign = words.Length == 3 && words[1] == "=";
+        MethodInfo method = assign ? null : type.GetMethods(All).FirstOrDefault(x => x.Name == member && x.GetParameters().Length == words.Length - 1);
         MemberInfo field = type.GetMember(member, All).FirstOrDefault(x => x is FieldInfo || x is PropertyInfo);
         if (method == null && field == null) throw new ArgumentException("no member " + words[0] + " taking " + (words.Length - 1) + " arguments");
         bool isStatic = method != null ? method.IsStatic : field is FieldInfo ? ((FieldInfo)field).IsStatic : ((PropertyInfo)field).GetMethod.IsStatic;
         if (target == null && !isStatic) throw new ArgumentException("no active " + type.Name + "[" + index + "]");
+        if (assign && field is FieldInfo)
+        {
+            ((FieldInfo)field).SetValue(target, Argument(words[2], ((FieldInfo)field).FieldType));
+        }
         if (method == null)
         {
             object value = field is FieldInfo ? ((FieldInfo)field).GetValue(target) : ((PropertyInfo)field).GetValue(target);
@@ -109,11 +115,11 @@ public static class Program
         Component component = value as Component;
         if (component != null && component.transform.parent != null) return component.transform.parent.name + "/" + component.name;
         if (value is GameObject || value is Component) return ((UnityEngine.Object)value).name;
+        if (value is IEnumerable && !(value is string)) return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Format)) + "]";
         if (value != null && value.GetType().IsDefined(typeof(SerializableAttribute), false) && value.GetType().IsClass)
         {
             return "{" + string.Join(", ", value.GetType().GetFields().Select(f => f.Name + " " + Format(f.GetValue(value)))) + "}";
         }
-        if (value is IEnumerable && !(value is string)) return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Format)) + "]";
         return value == null ? "null" : value.ToString();
     }
 

@@ -8,9 +8,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, OutBack }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum UpdateType { Normal, Late, Fixed, Manual }
+    public enum Ease { Unset, Linear }
+    public enum LoopType { Restart, Yoyo }
+    public enum UpdateType { Normal, Fixed }
 
     public class Tween
     {
@@ -51,8 +51,6 @@ namespace DG.Tweening
         {
             if (apply != null) apply(t);
         }
-
-        public void Kill() { killed = true; }
     }
 
     public class Tweener : Tween
@@ -94,7 +92,6 @@ namespace DG.Tweening
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.independent = isIndependentUpdate; return t; }
         public static T SetUpdate<T>(this T t, UpdateType updateType) where T : Tween { return t; }
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {

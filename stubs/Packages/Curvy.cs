@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum CurvyClamping { Clamp, Loop, PingPong }
+public enum CurvyClamping { Clamp, Loop }
 
 public class CurvySplineSegment : MonoBehaviour
 {
@@ -63,11 +63,6 @@ public class CurvySpline : MonoBehaviour
     {
         tf += fDistance * direction;
         if (clamping == CurvyClamping.Loop) tf -= (float)System.Math.Floor(tf);
-        else if (clamping == CurvyClamping.PingPong && (tf > 1 || tf < 0))
-        {
-            tf = tf > 1 ? 2 - tf : -tf;
-            direction = -direction;
-        }
         else tf = Mathf.Clamp01(tf);
         return Interpolate(tf);
     }

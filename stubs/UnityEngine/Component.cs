@@ -12,7 +12,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } internal set { owner = value; } }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
@@ -35,8 +34,6 @@ namespace UnityEngine
                 if (awoken && owner.activeInHierarchy && owner.inScene) Host.Call(this, value ? "OnEnable" : "OnDisable", null, false);
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabledValue && owner.activeInHierarchy; } }
     }
 
     public class Coroutine
@@ -59,7 +56,5 @@ namespace UnityEngine
             if (Host.Advance(c)) Host.coroutines.Add(c);
             return c;
         }
-
-        public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
     }
 }

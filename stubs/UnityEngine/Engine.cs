@@ -22,7 +22,6 @@ namespace UnityEngine
         public static int errorCount;
 
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { errorCount++; Console.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { errorCount++; Console.WriteLine("Exception: " + e); }
     }
@@ -43,7 +42,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1280;
-        public static int height = 720;
     }
 
     public static class PlayerPrefs

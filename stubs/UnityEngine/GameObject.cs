@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool keepOnLoad;
 
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
 

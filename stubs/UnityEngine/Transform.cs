@@ -33,7 +33,6 @@ namespace UnityEngine
             if ((object)value != null) value.children.Add(this);
         }
 
-        public void SetParent(Transform value) { parent = value; }
         public Transform root { get { return (object)parentValue == null ? this : parentValue.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
@@ -60,7 +59,6 @@ namespace UnityEngine
         }
 
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -99,8 +97,6 @@ namespace UnityEngine
             foreach (Transform child in children) if (child.name == name) return child;
             return null;
         }
-
-        public Transform Find(string name) { return FindChild(name); }
     }
 
     public class RectTransform : Transform
