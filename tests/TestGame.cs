@@ -43,10 +43,10 @@ static class TestGame
         return CarParkGameRule.instanse;
     }
 
-    // Runs frames for that long (one frame at least); nothing may have logged an error or exception.
+    // Runs frames for that long; nothing may have logged an error or exception.
     public static void Wait(float seconds)
     {
-        Host.Step(System.Math.Max(1, (int)System.Math.Ceiling(seconds / Host.frameTime - 1e-4)));
+        Host.Run(seconds);
         Xunit.Assert.Equal(0, Debug.errorCount);
     }
     public static T Find<T>(int index = 0) where T : Object { return Object.FindObjectsOfType<T>()[index]; }

@@ -69,9 +69,10 @@ namespace UnityEngine
             for (int i = 0; i < frames && !Application.quitRequested; i++) Frame();
         }
 
+        // Runs frames for that long, one frame at least.
         public static void Run(float seconds)
         {
-            Step((int)Math.Ceiling(seconds / frameTime - 1e-4));
+            Step(Math.Max(1, (int)Math.Ceiling(seconds / frameTime - 1e-4)));
         }
 
         // Clears the scene and every pending call, as a fresh start of the program.
