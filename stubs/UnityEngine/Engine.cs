@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float unscaledDeltaTime { get; internal set; }
         public static float deltaTime { get { return unscaledDeltaTime * timeScale; } }
-        public static float fixedDeltaTime { get { return unscaledDeltaTime; } }
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
