@@ -363,8 +363,8 @@ public class CarParkGameRule : MonoBehaviour
          UITween.HideTween("OpenBackDoor");
          SoundsStmosphere.Instance.CloseBusDoor();
 
-        // Runs once per round, on level 2 only.
-        if (!showLevelOneFirstStationComplete && level == 2)
+        // Runs once per round, on level 1 only.
+        if (!showLevelOneFirstStationComplete && level == 1)
         {
             DOVirtual.DelayedCall(1, () => {
                 ShowTip1Two();
@@ -655,6 +655,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public void OnNextLevel()
     {
+        TimeManager.scale = 1f;
         // When there is no next level, the game returns to the cover scene instead of advancing
         // the level number.
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
@@ -694,9 +695,7 @@ public class CarParkGameRule : MonoBehaviour
     /// <param name="targetCameraName"></param>
     public void ChangeCameraByName(string targetCameraName, bool ignoreTimedeltaTime = false)
     {
-        // Which bus body is shown depends on the camera index from before the switch, together
-        // with isPing, not on targetCameraName.
-        if (cameraList[nowCameraIndex] !="Camera4" && isPing ==false || cameraList[nowCameraIndex] == "Camera2")
+        if (targetCameraName !="Camera4" && isPing ==false || targetCameraName == "Camera2")
         {
             userCarbus.bodyfirst.SetActive(false);
            userCarbus.bodyall.SetActive(true);

@@ -57,8 +57,6 @@ public class Cover : MonoBehaviour
     }
     public void OnSetting()
     {
-        // Setting button toggles the panel, while OnCloseSetting hides it without clearing
-        // isSettingOpen, so the next press after closing only clears the flag.
         if (!isSettingOpen)
         {
             isSettingOpen = true;
@@ -72,6 +70,7 @@ public class Cover : MonoBehaviour
     }
     public void OnCloseSetting()
     {
+        isSettingOpen = false;
         UITween.HideTween("Setting");
     }
 

@@ -382,6 +382,7 @@ public class Garage : SDKComponent
         UITween.HideTween("UpgradeBanner");
         GameObject.Find("PaintButton").GetComponent<Image>().color = Color.white;
         GameObject.Find("WheelButton").GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1);
+        GameObject.Find("UpgradeButton").GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1);
     }
 
     public void WheelClick()
@@ -391,6 +392,7 @@ public class Garage : SDKComponent
         UITween.ShowTween("WheelBanner");
         GameObject.Find("WheelButton").GetComponent<Image>().color = Color.white;
         GameObject.Find("PaintButton").GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1);
+        GameObject.Find("UpgradeButton").GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1);
     }
 
 

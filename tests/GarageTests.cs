@@ -118,6 +118,7 @@ public class GarageTests
         Assert.Equal(Color.white, GameObject.Find("UpgradeButton").GetComponent<Image>().color);
         garage.PaintClick();
         Assert.Equal(Color.white, GameObject.Find("PaintButton").GetComponent<Image>().color);
+        Assert.Equal(0.5f, GameObject.Find("UpgradeButton").GetComponent<Image>().color.r);
     }
 
     [Fact]

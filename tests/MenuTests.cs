@@ -20,6 +20,12 @@ public class MenuTests
         cover.OnSetting();
         Wait(1);
         Assert.True(Shown("Setting"));
+        cover.OnCloseSetting();
+        Wait(1);
+        Assert.False(Shown("Setting"));
+        cover.OnSetting();
+        Wait(1);
+        Assert.True(Shown("Setting"));
         cover.OnSetting();
         Wait(1);
         Assert.False(Shown("Setting"));

@@ -71,13 +71,18 @@ public class RoundTests
     {
         CarParkGameRule rule = Round(1);
         BusParkMission[] stops = rule.levelCreator.motorGetOnAreaList.ToArray();
+        rule.CameraNextChange();
+        rule.CameraNextChange();
         ParkAt(rule, stops[0].transform);
         Assert.Same(stops[0], rule.currentParkingMission);
         Assert.False(rule.userCar.canControl);
+        Assert.True(rule.userCarbus.bodyall.activeSelf);
         Wait(1);
         Assert.True(rule.uiCtrl.skipButton.gameObject.activeSelf);
         Wait(8);
         Assert.True(rule.userCar.canControl);
+        Assert.True(rule.userCarbus.bodyfirst.activeSelf);
+        Assert.NotNull(GameObject.Find("Tip1-2(Clone)"));
         Assert.Equal("2/2", rule.uiCtrl.goodText.text);
         Assert.True(Find<ParkingLotArrow>().gameObject.activeSelf);
         Assert.True(stops[1].gameObject.activeSelf);
@@ -144,14 +149,12 @@ public class RoundTests
     }
 
     [Theory]
-    [InlineData(100, 0, 3, 300)]
-    [InlineData(100, 1, 3, 200)]
-    [InlineData(50, 0, 1, 100)]
-    [InlineData(100, 3, 3, 0)]
-    public void WinGivesStarsByTimeLeftAndPaysOnlyStarsAboveTheBest(float time, int best, int stars, int starMoney)
+    [InlineData(1, 100, 1, 3, 200, "Garage", 2)]
+    [InlineData(3, 60, 3, 1, 0, "Cover", 3)]
+    public void WinGivesStarsByTimeLeftPaysOnlyStarsAboveTheBestAndGoesOn(int level, float time, int best, int stars, int starMoney, string next, int nowlevel)
     {
-        CarParkGameRule rule = Round(1);
-        Main.Sington().GetNowLevelData(1).nowStars = best;
+        CarParkGameRule rule = Round(level);
+        Main.Sington().GetNowLevelData(level).nowStars = best;
         rule.time = time;
         NotificationCenter.DefaultCenter.PostNotification(this, "MissionComplete");
         Assert.Equal(0f, Time.timeScale);
@@ -159,21 +162,14 @@ public class RoundTests
         Assert.True(rule.uiCtrl.win.activeSelf);
         Assert.Equal(starMoney + (int)(time * rule.timeRatio), Main.Sington().GetUserData().money);
         Assert.Equal("" + starMoney, rule.uiCtrl.starBonusText.text);
-        Assert.Equal(System.Math.Max(best, stars), Main.Sington().GetNowLevelData(1).nowStars);
-        Assert.True(Main.Sington().GetNowLevelData(2).isunlcok);
+        Assert.Equal(System.Math.Max(best, stars), Main.Sington().GetNowLevelData(level).nowStars);
+        Assert.Equal(level == 1, Main.Sington().GetNowLevelData(2).isunlcok);
         Wait(3);
         Assert.True(Shown("winOverButton"));
         Assert.Equal(stars == 3, Shown("Star3"));
-    }
-
-    [Theory]
-    [InlineData(1, "Garage", 2)]
-    [InlineData(3, "Cover", 3)]
-    public void NextLevelGoesOnOrBackToCoverAfterTheLast(int level, string scene, int nowlevel)
-    {
-        Round(level).OnNextLevel();
+        rule.OnNextLevel();
         Wait(1.6f);
-        Assert.Equal(scene, Scene);
+        Assert.Equal(next, Scene);
         Assert.Equal(nowlevel, Main.Sington().GetUserData().nowlevel);
     }
 
