@@ -78,6 +78,7 @@ public static class Program
         bool assign = words.Length == 3 && words[1] == "=";
         MethodInfo method = assign ? null : type.GetMethods(All).FirstOrDefault(x => x.Name == member && x.GetParameters().Length == words.Length - 1);
         MemberInfo field = type.GetMember(member, All).FirstOrDefault(x => x is FieldInfo || x is PropertyInfo);
+        if (method != null && method.GetBaseDefinition().DeclaringType == typeof(SDKComponent)) throw new ArgumentException(words[0] + " is called back by the billing and ad service only");
         if (method == null && field == null) throw new ArgumentException("no member " + words[0] + " taking " + (words.Length - 1) + " arguments");
         bool isStatic = method != null ? method.IsStatic : field is FieldInfo ? ((FieldInfo)field).IsStatic : ((PropertyInfo)field).GetMethod.IsStatic;
         if (target == null && !isStatic) throw new ArgumentException("no active " + type.Name + "[" + index + "]");
@@ -112,10 +113,12 @@ public static class Program
 
     static string Format(object value)
     {
+        if (value is string) return (string)value;
+        if (value is UnityEngine.Object && (UnityEngine.Object)value == null) return "null";
         Component component = value as Component;
         if (component != null && component.transform.parent != null) return component.transform.parent.name + "/" + component.name;
         if (value is GameObject || value is Component) return ((UnityEngine.Object)value).name;
-        if (value is IEnumerable && !(value is string)) return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Format)) + "]";
+        if (value is IEnumerable) return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Format)) + "]";
         if (value != null && value.GetType().IsDefined(typeof(SerializableAttribute), false) && value.GetType().IsClass)
         {
             return "{" + string.Join(", ", value.GetType().GetFields().Select(f => f.Name + " " + Format(f.GetValue(value)))) + "}";

@@ -130,7 +130,9 @@ public static partial class Scenes
         Label("LockText", carLock, "Locked");
         garage.carNeedMoney = Label("Price", carLock);
         garage.CarNeedRealMoneyText = Label("RealPrice", carLock);
-        Add<BuYcarShakeButton>("BuyButton", Tween("Shake", carLock));
+        Transform shake = Tween("Shake", carLock);
+        shake.GetComponent<UITween>().progress = 1;
+        Add<BuYcarShakeButton>("BuyButton", shake);
         Transform upgrade = Tween("Upgrade", canvas);
         garage.upgradeNeedMoney = Label("UpgradePrice", upgrade);
         garage.fullyUpgradeNeedRealMoneyText = Label("FullUpgradePrice", upgrade);
@@ -177,6 +179,7 @@ public static partial class Scenes
             button.price = prices[i];
             button.addText = Label("AddText" + (i + 1), button.transform);
             button.priceText = Label("PriceText" + (i + 1), button.transform);
+            button.FillInfo();
         }
     }
 

@@ -199,7 +199,6 @@ public class GarageTests
         Assert.False(Find<Coins>().addButton.enabled);
         Assert.Equal("coins_disabled", Find<Coins>().bg.sprite.name);
         BuyCashButton button = Find<BuyCashButton>();
-        button.FillInfo();
         Assert.Equal("$0.99", button.priceText.text);
         Assert.Equal("1000", button.addText.text);
     }
