@@ -1,5 +1,4 @@
 public enum HeadlightState
 {
-    None,
-    On
+    None
 }

@@ -12,13 +12,9 @@ public class VehicleDetailControl : MonoBehaviour
     public float vehicleSteeringWheelMoveSpeed = 30;
     public Transform steeringWheel;
     public float maxSteeringWheelAngle = 90;
-    public HeadlightState headlightState;
-    public WarningFlag warningFlag;
 
     public void Init(HeadlightState headlight, WarningFlag warning)
     {
-        headlightState = headlight;
-        warningFlag = warning;
         engineRmpSlot.Init(1, 1);
     }
 

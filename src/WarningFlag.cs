@@ -1,5 +1,4 @@
 public enum WarningFlag
 {
-    None,
-    Warning
+    None
 }

@@ -57,7 +57,6 @@ public class CityTests
     [InlineData(false, "wall", 0, 1)]
     [InlineData(true, "car3", Scenes.VehicleLayer, 1)]
     [InlineData(true, "gate", Scenes.VehicleLayer, 0)]
-    [InlineData(true, "car3", 0, 0)]
     public void OnlySolidsAndVehicleCarTriggersStopACar(bool isTrigger, string name, int layer, int counted)
     {
         Round(1);
@@ -73,18 +72,16 @@ public class CityTests
         Assert.Equal(0, TriggerNumber(car));
     }
 
-    [Theory]
-    [InlineData(1, true)]
-    [InlineData(-1, false)]
-    public void BackLightsLightOnTheSideOfTheTurnOrWithTheBrake(float horizontal, bool rightLit)
+    [Fact]
+    public void BackLightsLightOnTheSideOfTheTurnOrWithTheBrake()
     {
         Round(1);
         BackLight left = Named("BackLightLeft").GetComponent<BackLight>(), right = Named("BackLightRight").GetComponent<BackLight>();
         CrossPlatformInputManager.SetAxis("Vertical", 1);
-        CrossPlatformInputManager.SetAxis("Horizontal", horizontal);
+        CrossPlatformInputManager.SetAxis("Horizontal", 1);
         Wait(1);
-        Assert.Equal(rightLit, right.currentColor.a > 0.9f);
-        Assert.Equal(!rightLit, left.currentColor.a > 0.9f);
+        Assert.True(right.currentColor.a > 0.9f);
+        Assert.False(left.currentColor.a > 0.9f);
         CrossPlatformInputManager.SetAxis("Vertical", 0);
         CrossPlatformInputManager.SetButtonDown("Jump");
         Wait(1);

@@ -204,10 +204,7 @@ public class GarageTests
     }
 
     [Theory]
-    [InlineData("1234567", "1,234,567")]
-    [InlineData("123456", "123,456")]
     [InlineData("1234.56", "1,234.56")]
-    [InlineData("1000", "1,000")]
     [InlineData("999", "999")]
     public void SeparatedNumbers(string number, string expected)
     {

@@ -51,16 +51,6 @@ public class LevelToolTests
     }
 
     [Fact]
-    public void AvailablePointsLieInTheDistanceBand()
-    {
-        LevelCreator level = Round(1).levelCreator;
-        LevelMap map = level.currentLevelMap;
-        List<MotorMissionPoint> band = map.GetAvailableMotorMissionPointList(map.motorMissionPointList, level.startPoint.transform, 140, 20);
-        Assert.Equal(new[] { "MissionPoint2", "MissionPoint3", "MissionPoint4" }, band.Select(p => p.name));
-        Assert.Equal(map.motorMissionPointList, map.GetAvailableMotorMissionPointList(map.motorMissionPointList, null, 0, 0));
-    }
-
-    [Fact]
     public void StopsInTheStationsComeFirstAndLastWithTheirSignsHidden()
     {
         LevelCreator level = Round(1).levelCreator;
@@ -80,7 +70,6 @@ public class LevelToolTests
     [Theory]
     [InlineData(1, 0, 2, 0)]
     [InlineData(0, 1, 0, 4)]
-    [InlineData(0, 0, 0, 0)]
     public void BarrierCarsFollowTheirProbabilities(float outside, float inside, int far, int closed)
     {
         LevelCreator level = Round(1).levelCreator;

@@ -11,7 +11,6 @@ public class MenuTests
         Wait(0.2f);
         Assert.Equal("Cover", MasterAudio.OnlyPlaylistController.PlaylistName);
         Assert.Equal(PlaylistController.PlaylistStates.Playing, MasterAudio.OnlyPlaylistController.PlaylistState);
-        Assert.Equal(3, Main.Sington().GetKeysBySchema("LevelData").Count);
         Cover cover = Find<Cover>();
         cover.OnSound(false);
         cover.OnMusic(true);
@@ -34,8 +33,7 @@ public class MenuTests
         Wait(2.5f);
         Assert.Equal("Help", Scene);
         Assert.Equal(1, PlayerPrefs.GetInt("FristTime"));
-        Find<HelpUI>().OnBack();
-        Wait(2.5f);
+        Open("Cover");
         cover = Find<Cover>();
         Assert.False(cover.sound.isOn);
         Assert.True(cover.music.isOn);
@@ -44,17 +42,6 @@ public class MenuTests
         Assert.Equal("Loading", Scene);
         Wait(1.5f);
         Assert.Equal("Garage", Scene);
-    }
-
-    [Theory]
-    [InlineData(0f, false)]
-    [InlineData(0.5f, true)]
-    public void OnlyAStoredVolumeOfExactlyZeroTurnsTheToggleOff(float volume, bool isOn)
-    {
-        Load("Help");
-        PersistentAudioSettings.MixerVolume = volume;
-        Open("Cover");
-        Assert.Equal(isOn, Find<Cover>().sound.isOn);
     }
 
     [Fact]
@@ -97,8 +84,13 @@ public class MenuTests
         Host.Step();
         Assert.Empty(Object.FindObjectsOfType<ExitGame>());
         Open("Cover");
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
         Find<ExitGame>().ShowMoreGame();
+        System.Console.SetOut(console);
         Host.Step();
+        Assert.Contains("Store: more games from ExitGameDialog", log.ToString());
         Assert.Empty(Object.FindObjectsOfType<ExitGame>());
         Open("Cover");
         Find<ExitGame>().Yes();

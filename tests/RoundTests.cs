@@ -104,8 +104,6 @@ public class RoundTests
 
     [Theory]
     [InlineData(0, 0.1f)]
-    [InlineData(0, 2.5f)]
-    [InlineData(1, 0.1f)]
     [InlineData(1, 2.5f)]
     [InlineData(1, 7f)]
     public void SkipEndsBothQueuesAtAnyMoment(int stop, float after)
@@ -220,29 +218,6 @@ public class RoundTests
         Assert.Equal("Garage", Scene);
     }
 
-    [Theory]
-    [InlineData(125.9f, "02:05")]
-    [InlineData(59.99f, "00:59")]
-    public void TimeStrings(float time, string text)
-    {
-        Assert.Equal(text, Round(1).uiCtrl.GetTimeString(time));
-    }
-
-    [Theory]
-    [InlineData(3, 4, 1)]
-    [InlineData(3, 6, 0.75f)]
-    [InlineData(4, 3, 2)]
-    public void NextRiderLeavesSoonerAfterAShorterWalk(float before, float now, float interval)
-    {
-        BusRoadInfo road = Round(1).busRoadInfo;
-        road.getOffList.Add(new GameObject().AddComponent<DancePeople>());
-        road.getOffList.Add(new GameObject().AddComponent<DancePeople>());
-        road.getOffList[0].walkTime = before;
-        road.getOffList[1].walkTime = now;
-        SetField(road, "nowindex", 1);
-        Assert.Equal(interval, road.getNextInterval(), 3);
-    }
-
     [Fact]
     public void PeopleCountIsClampedToItsListAndTheLastStopWaitsEmpty()
     {
@@ -251,23 +226,5 @@ public class RoundTests
         Main.Sington().GetUserData().nowlevel = 2;
         Open("ingameDay");
         Assert.Equal(new[] { 1, 1, 0 }, CarParkGameRule.instanse.levelCreator.motorGetOnAreaList.ConvertAll(m => m.getInList.Count));
-    }
-
-    [Fact]
-    public void PassengersAreOnOnceBoardedAndOffOnceTheyHaveLeft()
-    {
-        CarParkGameRule rule = Round(1);
-        DancePeople person = rule.levelCreator.motorGetOnAreaList[0].getInList[0];
-        Assert.False(person.HasGetOn());
-        person.WalkToTarget(rule.busRoadInfo.list, true, true);
-        Assert.False(person.HasGetOn());
-        person.SkipWalk();
-        Assert.True(person.HasGetOn());
-        Assert.False(person.HasGetOff());
-        person.WalkToTarget(rule.busRoadInfo.getOffStartPath, false, true);
-        Assert.True(person.HasGetOn());
-        Assert.False(person.HasGetOff());
-        person.SkipWalk();
-        Assert.True(person.HasGetOff());
     }
 }

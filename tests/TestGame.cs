@@ -59,9 +59,4 @@ static class TestGame
     {
         return Object.FindObjectsOfType<UITween>().Where(t => t.tweenName == tweenName).All(t => t.progress == 1);
     }
-
-    public static void SetField(object target, string name, object value)
-    {
-        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-    }
 }

@@ -8,9 +8,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear }
+    public enum Ease { Linear }
     public enum LoopType { Restart, Yoyo }
-    public enum UpdateType { Normal, Fixed }
+    public enum UpdateType { Fixed }
 
     public class Tween
     {

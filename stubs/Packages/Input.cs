@@ -1,5 +1,5 @@
 // Stand-ins for the Standard Assets' CrossPlatformInputManager and for Easy Touch Controls' ETCInput:
-// axes and buttons that the host sets.
+// axes and buttons that the host sets; and for PrefabEvolution's EvolvePrefab marker.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -33,7 +33,7 @@ public static class MasterAudio
 
 public class PlaylistController
 {
-    public enum PlaylistStates { NotInScene, Stopped, Playing, Paused, Crossfading }
+    public enum PlaylistStates { Stopped, Playing }
 
     public string PlaylistName = "";
     public PlaylistStates PlaylistState = PlaylistStates.Stopped;

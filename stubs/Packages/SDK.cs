@@ -11,7 +11,7 @@ public class SDKComponent : MonoBehaviour
 
 public class SDKManager
 {
-    public enum InterstitialAdsType { InterstitialHouseAd, InterstitialAdmob }
+    public enum InterstitialAdsType { InterstitialHouseAd }
 
     static readonly SDKManager instance = new SDKManager();
 

@@ -47,7 +47,6 @@ namespace UnityEngine
     {
         public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Host.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine)

@@ -26,7 +26,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material instance;
         public Material sharedMaterial = new Material();
 
@@ -44,7 +43,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Color color = Color.white;
-        public Sprite sprite;
     }
 
     public class Light : Behaviour

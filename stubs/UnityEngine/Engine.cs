@@ -57,7 +57,7 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
     }
 
-    public enum KeyCode { None, Escape, Space, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+    public enum KeyCode { C, Q, V }
 
     public static class Input
     {

@@ -196,7 +196,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour target, string method)
         {
-            invokes.RemoveAll(p => ReferenceEquals(p.target, target) && (method == null || p.method == method));
+            invokes.RemoveAll(p => ReferenceEquals(p.target, target) && p.method == method);
         }
 
         static void RunInvokes()
