@@ -24,13 +24,16 @@ namespace DG.Tweening
         internal Action<float> apply;
         internal TweenCallback onComplete;
 
+        internal void Begin()
+        {
+            if (started) return;
+            started = true;
+            if (begin != null) begin();
+        }
+
         internal bool Tick(float dt)
         {
-            if (!started)
-            {
-                started = true;
-                if (begin != null) begin();
-            }
+            Begin();
             elapsed += dt;
             while (true)
             {
@@ -74,11 +77,7 @@ namespace DG.Tweening
             float at = t * duration;
             foreach (Tween part in parts)
             {
-                if (!part.started)
-                {
-                    part.started = true;
-                    if (part.begin != null) part.begin();
-                }
+                part.Begin();
                 part.Apply(part.duration <= 0 ? 1 : Mathf.Clamp01(at / part.duration));
                 at -= part.duration;
                 if (at <= 0) break;

@@ -24,15 +24,13 @@ public class CurvySpline : MonoBehaviour
         return points;
     }
 
-    public float Length
+    public float Length { get { return LengthOf(Points()); } }
+
+    static float LengthOf(List<Vector3> p)
     {
-        get
-        {
-            List<Vector3> p = Points();
-            float length = 0;
-            for (int i = 1; i < p.Count; i++) length += Vector3.Distance(p[i - 1], p[i]);
-            return length;
-        }
+        float length = 0;
+        for (int i = 1; i < p.Count; i++) length += Vector3.Distance(p[i - 1], p[i]);
+        return length;
     }
 
     public float TFToDistance(float tf) { return Mathf.Clamp01(tf) * Length; }
@@ -41,7 +39,7 @@ public class CurvySpline : MonoBehaviour
     public Vector3 Interpolate(float tf)
     {
         List<Vector3> p = Points();
-        float at = Mathf.Clamp01(tf) * Length;
+        float at = Mathf.Clamp01(tf) * LengthOf(p);
         for (int i = 1; i < p.Count; i++)
         {
             float segment = Vector3.Distance(p[i - 1], p[i]);

@@ -31,7 +31,7 @@ namespace UnityEngine
             {
                 if (value == enabledValue) return;
                 enabledValue = value;
-                if (awoken && owner.activeInHierarchy && owner.inScene) Host.Call(this, value ? "OnEnable" : "OnDisable", null, false);
+                if (awoken && owner.activeInHierarchy && owner.inScene) Host.Call(this, value ? "OnEnable" : "OnDisable");
             }
         }
     }

@@ -92,18 +92,14 @@ namespace UnityEngine
 
     public static class Resources
     {
-        // The prefab that the host registered under the path, else a text file under Resources/ beside
+        // The prefab that the host registered under the path, else a JSON file under Resources/ beside
         // the program, else null.
         public static Object Load(string path)
         {
             GameObject prefab;
             if (Host.prefabs.TryGetValue(path, out prefab)) return prefab;
-            foreach (string ext in new[] { ".json", ".txt", ".bytes" })
-            {
-                string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
-                if (File.Exists(file)) return new TextAsset { name = path, text = File.ReadAllText(file) };
-            }
-            return null;
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+            return File.Exists(file) ? new TextAsset { name = path, text = File.ReadAllText(file) } : null;
         }
     }
 }

@@ -89,7 +89,7 @@ namespace UnityEngine
             bool received = false;
             foreach (Component c in components.ToArray())
             {
-                if (c is MonoBehaviour) received |= Host.Call(c, methodName, value, true);
+                if (c is MonoBehaviour) received |= Host.Call(c, methodName, value);
             }
             if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }

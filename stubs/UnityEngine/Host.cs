@@ -110,19 +110,18 @@ namespace UnityEngine
                 if (!b.started && Live(b))
                 {
                     b.started = true;
-                    Call(b, "Start", null, false);
+                    Call(b, "Start");
                 }
             }
-            foreach (string message in new[] { "FixedUpdate", "Update", null, "LateUpdate" })
+            void Send(string message)
             {
-                if (message == null)
-                {
-                    RunInvokes();
-                    RunCoroutines();
-                    continue;
-                }
-                foreach (MonoBehaviour b in all) if (b.started && Live(b)) Call(b, message, null, false);
+                foreach (MonoBehaviour b in all) if (b.started && Live(b)) Call(b, message);
             }
+            Send("FixedUpdate");
+            Send("Update");
+            RunInvokes();
+            RunCoroutines();
+            Send("LateUpdate");
             foreach (Pending p in destroys.ToArray())
             {
                 if (p.due > Time.time) continue;
@@ -143,7 +142,7 @@ namespace UnityEngine
         }
 
         // Calls the named method, public or not, with the argument where it takes one.
-        internal static bool Call(object target, string name, object arg, bool withArg)
+        internal static bool Call(object target, string name, object arg = null)
         {
             string key = target.GetType().FullName + "." + name;
             MethodInfo m;
@@ -161,7 +160,7 @@ namespace UnityEngine
             if (m == null) return false;
             try
             {
-                m.Invoke(target, m.GetParameters().Length == 1 ? new[] { withArg ? arg : null } : null);
+                m.Invoke(target, m.GetParameters().Length == 1 ? new[] { arg } : null);
             }
             catch (TargetInvocationException e)
             {
@@ -180,13 +179,13 @@ namespace UnityEngine
                 if ((!b.awoken || !onlyNew) && b.enabled) enable.Add(b);
                 b.awoken = true;
             }
-            foreach (Behaviour b in awake) if (!b.destroyed) Call(b, "Awake", null, false);
-            foreach (Behaviour b in enable) if (Live(b)) Call(b, "OnEnable", null, false);
+            foreach (Behaviour b in awake) if (!b.destroyed) Call(b, "Awake");
+            foreach (Behaviour b in enable) if (Live(b)) Call(b, "OnEnable");
         }
 
         internal static void Disable(GameObject go)
         {
-            foreach (Behaviour b in go.GetComponentsInChildren<Behaviour>()) if (Live(b)) Call(b, "OnDisable", null, false);
+            foreach (Behaviour b in go.GetComponentsInChildren<Behaviour>()) if (Live(b)) Call(b, "OnDisable");
         }
 
         internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
@@ -207,7 +206,7 @@ namespace UnityEngine
                 if (p.repeat >= 0) p.due += p.repeat;
                 else invokes.Remove(p);
                 if (p.target.destroyed) invokes.Remove(p);
-                else Call(p.target, p.method, null, false);
+                else Call(p.target, p.method);
             }
         }
 
@@ -248,8 +247,8 @@ namespace UnityEngine
             {
                 Component c = (Component)obj;
                 Behaviour b = c as Behaviour;
-                if (b != null && Live(b)) Call(b, "OnDisable", null, false);
-                if (b != null && b.awoken) Call(b, "OnDestroy", null, false);
+                if (b != null && Live(b)) Call(b, "OnDisable");
+                if (b != null && b.awoken) Call(b, "OnDestroy");
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 return;
@@ -260,7 +259,7 @@ namespace UnityEngine
                 foreach (Component c in t.gameObject.components.ToArray())
                 {
                     Behaviour b = c as Behaviour;
-                    if (b != null && b.awoken && go.inScene) Call(b, "OnDestroy", null, false);
+                    if (b != null && b.awoken && go.inScene) Call(b, "OnDestroy");
                     c.destroyed = true;
                 }
                 t.gameObject.destroyed = true;
