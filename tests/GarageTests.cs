@@ -121,42 +121,27 @@ public class GarageTests
         Assert.Equal(0.5f, GameObject.Find("UpgradeButton").GetComponent<Image>().color.r);
     }
 
-    [Fact]
-    public void PaidAndAdPathsGrantNothingUnpaid()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void PaidAndAdPathsGrantOnlyWhatIsPaidOrWatched(bool paid)
     {
         Garage garage = Garage();
-        garage.OnFullyUpgrade();
+        SDKManager.Instance().billingPaysForTest = paid;
+        SDKManager.Instance().rewardAdReadyForTest = paid;
         garage.OnFullUpdate();
         Wait(0.1f);
-        Assert.Equal(0, garage.GetNowCar().currentLevel);
-        Assert.Equal(Vector3.zero, Find<ButtonVideoLoadDeal>().transform.localScale);
-        garage.OnRight();
-        garage.OnRealMoneyBuy();
-        Assert.False(garage.GetNowCar().isunlcok);
-        Open("Shop");
-        Find<BuyCashButton>().ClickBuy();
-        Assert.Equal(0, Main.Sington().GetUserData().money);
-    }
-
-    [Fact]
-    public void BuySucceededUnlocksALockedBusOrFullyUpgradesAndAnAdAddsALevel()
-    {
-        Garage garage = Garage();
-        SDKManager.Instance().billingPaysForTest = true;
-        SDKManager.Instance().rewardAdReadyForTest = true;
-        garage.OnFullUpdate();
-        Wait(0.1f);
-        Assert.Equal(1, garage.GetNowCar().currentLevel);
-        Assert.Equal(Vector3.one, Find<ButtonVideoLoadDeal>().transform.localScale);
+        Assert.Equal(paid ? 1 : 0, garage.GetNowCar().currentLevel);
+        Assert.Equal(paid ? Vector3.one : Vector3.zero, Find<ButtonVideoLoadDeal>().transform.localScale);
         garage.OnFullyUpgrade();
-        Assert.Equal(3, garage.GetNowCar().currentLevel);
+        Assert.Equal(paid ? 3 : 0, garage.GetNowCar().currentLevel);
         garage.OnRight();
         garage.OnRealMoneyBuy();
-        Assert.True(garage.GetNowCar().isunlcok);
+        Assert.Equal(paid, garage.GetNowCar().isunlcok);
         Assert.Equal(0, garage.GetNowCar().currentLevel);
         Open("Shop");
         Find<BuyCashButton>().ClickBuy();
-        Assert.Equal(1000, Main.Sington().GetUserData().money);
+        Assert.Equal(paid ? 1000 : 0, Main.Sington().GetUserData().money);
     }
 
     [Fact]
