@@ -117,10 +117,11 @@ public class CarParkGameRule : MonoBehaviour
         levelCreator.InstantiateLevel();
         for (int i = 0; i < levelCreator.parkingLots.Length; i++)
         {
+            if (levelCreator.parkingLots[i] == null)
+                continue;
             //打开停车位开门Trigger
-            if (levelCreator.parkingLots[i]!=null || enableOutSideParkingLotOpenDoor || levelCreator.parkingLots[i] == levelCreator.startParkingLot || levelCreator.parkingLots[i] == levelCreator.finalParkingLot)                
+            if (enableOutSideParkingLotOpenDoor || levelCreator.parkingLots[i] == levelCreator.startParkingLot || levelCreator.parkingLots[i] == levelCreator.finalParkingLot)                
             {
-                // This branch runs for every non-null lot, whatever the other conditions say.
                 levelCreator.parkingLots[i].ToggleDoorTrigger(true);
             }
             else {//关闭停车位开门Trigger
@@ -180,9 +181,9 @@ public class CarParkGameRule : MonoBehaviour
             parkingLotArrow.Init(levelCreator.parkingLots, levelCreator, this);
         }
 
-        // Points the arrow at the first mission. When SearchFirstMission returns false, it points
-        // at the exit instead.
-        if (!parkingLotArrow.SearchFirstMission())
+        // Points the arrow, where there is one, at the first mission. When SearchFirstMission
+        // returns false, it points at the exit instead.
+        if (parkingLotArrow != null && !parkingLotArrow.SearchFirstMission())
         {
             parkingLotArrow.SearchExit();
         }
@@ -384,7 +385,7 @@ public class CarParkGameRule : MonoBehaviour
             });
 
         //找出口箭头
-        if (levelCreator.startParkingLot!=null && levelCreator.startParkingLot.IsParkAreaInParkingLot(userCar.transform))
+        if (parkingLotArrow != null && levelCreator.startParkingLot!=null && levelCreator.startParkingLot.IsParkAreaInParkingLot(userCar.transform))
             parkingLotArrow.SearchExit();
 
         //如果没有任务了
@@ -396,11 +397,11 @@ public class CarParkGameRule : MonoBehaviour
 
                 levelCreator.finalPoint.SetActive(true);
                 //解决某些车站需要多次停靠的问题（如未解决只有最后一站指向入口，则会有提前指示入口的问题）
-                if (levelCreator.lastStopMission != null && levelCreator.lastStopMission == currentParkingMission)
+                if (parkingLotArrow != null && levelCreator.lastStopMission != null && levelCreator.lastStopMission == currentParkingMission)
                 {
                     parkingLotArrow.SearchFinalParking();
                 }
-                else
+                else if (parkingLotArrow != null)
                 {
                     parkingLotArrow.SearchEntrance();
                 }
@@ -726,7 +727,8 @@ public class CarParkGameRule : MonoBehaviour
 
         // Arrow positions depend on the active camera, so this must run after the camera has
         // changed.
-        arrowPositionList.CheckArrowPosiitonList(parkingLotArrow,followCamera.cameraName);
+        if (parkingLotArrow != null)
+            arrowPositionList.CheckArrowPosiitonList(parkingLotArrow,followCamera.cameraName);
 
         if (followCamera.isFirstPerson)
         {

@@ -18,8 +18,14 @@ public class ColorDoor : MonoBehaviour
         mySequence.Append(mat.DOColor(Color.red * 0.5f, 0.3f));
         mySequence.Append(mat.DOColor(Color.green * 0.5f, 0.3f));
         mySequence.Append(mat.DOColor(Color.yellow * 0.5f, 0.3f));
-        // Loops forever, one colour step every 0.3 seconds.
-        mySequence.SetEase(Ease.Linear).SetLoops(-1);
+        // Loops until the door is destroyed, one colour step every 0.3 seconds.
+        mySequence.SetEase(Ease.Linear).SetLoops(-1).SetId(this);
 
+    }
+
+    void OnDestroy()
+    {
+        DOTween.Kill(this);
+        Destroy(mat);
     }
 }

@@ -109,7 +109,7 @@ public class DancePeople : MonoBehaviour
             // Snaps to the ground after moving onto the first point, since that point's height is
             // not used.
             transform.position = GetGroundPosition(transform.position);
-            if (!inGetOnState)
+            if (!isGetIn)
                 transform.rotation = walkPoints[nowPoint].rotation;
         }
 

@@ -81,10 +81,13 @@ public class Garage : SDKComponent
         }
         FreashPage();
         PaintClick();
-        // Reset after the first FreashPage so that page's lock state is still tracked; "CarLock"
-        // is then hidden directly without a tween.
-        isnowPageLock = false;
-        UITween.SetTweenHide("CarLock");
+        // A locked first page keeps the lock state FreashPage gave it; on an unlocked one "CarLock"
+        // is hidden directly without a tween.
+        if (GetNowCar().isunlcok)
+        {
+            isnowPageLock = false;
+            UITween.SetTweenHide("CarLock");
+        }
 
 
 

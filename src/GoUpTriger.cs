@@ -14,14 +14,14 @@ public class GoUpTriger : MonoBehaviour
 
     void Update()
     {
-        // V and C keys drive boarding and leaving; the fade calls DoRide or DoUnRide by name after
-        // it ends.
-        if (Input.GetKeyDown(KeyCode.V))
+        // V and C keys drive boarding and leaving while the player is in the trigger zone; the fade
+        // calls DoRide or DoUnRide by name after it ends.
+        if (havePeople && Input.GetKeyDown(KeyCode.V))
         {
             FadeEffect.DoFade(1f, this.gameObject, "DoRide", 0f);
             MasterAudio.PlaySound("Ride", 1);
         }
-        if (Input.GetKeyDown(KeyCode.C))
+        if (havePeople && Input.GetKeyDown(KeyCode.C))
         {
             FadeEffect.DoFade(1f, this.gameObject, "DoUnRide", 0f);
             MasterAudio.PlaySound("Ride",1);
@@ -46,13 +46,14 @@ public class GoUpTriger : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Any collider sets or clears the flag, so overlapping colliders can clear it while one is
-        // still inside.
-        havePeople = true;
+        // Only the player sets or clears the flag, so other colliders passing through leave it alone.
+        if (other.GetComponent<HeroPlayer>() != null)
+            havePeople = true;
     }
 
     void OnTriggerExit(Collider other)
     {
-        havePeople = false;
+        if (other.GetComponent<HeroPlayer>() != null)
+            havePeople = false;
     }
 }

@@ -145,8 +145,8 @@ public class HeroPlayer : MonoBehaviour
                 animator.SetBool("IsGround", controller.isGrounded);
 
                 RaycastHit hitInfo;
-                // A 0.3 ray from the pivot; if it misses, the previous groundTransform stays in
-                // use.
+                // A 0.3 ray from the pivot; if it misses, no ground carries the player.
+                groundTransform = null;
                 if (Physics.Raycast(transform.position, -transform.up, out hitInfo, 0.3f))
                 {
                     groundTransform = hitInfo.collider.transform;

@@ -134,8 +134,12 @@ public class LevelCreator : MonoBehaviour {
 		}
 
 		if(lastStopMission == null){
-			// Returns null when no mission point lies inside the lot.
+			// Returns null when there is no final lot or no mission point lies inside it; then no
+			// stop is made.
 			MotorMissionPoint gotOnTargetPoint = GetParkingLotMotorMissionPoint(finalParkingLot);
+			if(gotOnTargetPoint == null){
+				return;
+			}
 
 			//產生任務點
 			GameObject missionPoint = CreateMissionPoint(gotOnTargetPoint, currentLevelMap.motorGetOnAreaPrefab, false);
@@ -161,6 +165,9 @@ public class LevelCreator : MonoBehaviour {
 		
 		if(firstStopMission == null){
 			MotorMissionPoint gotOnTargetPoint = GetParkingLotMotorMissionPoint(startParkingLot);
+			if(gotOnTargetPoint == null){
+				return;
+			}
 			
 			//產生任務點
 			GameObject missionPoint = CreateMissionPoint(gotOnTargetPoint, currentLevelMap.motorGetOnAreaPrefab, false);
@@ -177,8 +184,8 @@ public class LevelCreator : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Picks a random mission point that lies inside the given lot, or returns null when the lot
-	/// holds none.
+	/// Picks a random mission point that lies inside the given lot, or returns null when there is no
+	/// lot or it holds none.
 	/// </summary>
 	private MotorMissionPoint GetParkingLotMotorMissionPoint(ParkingLotControl targetParkingLot){
 		MotorMissionPoint targetPoint = null;
@@ -188,7 +195,7 @@ public class LevelCreator : MonoBehaviour {
 		tempMotorMissionPointList.AddRange(currentLevelMap.motorMissionPointList);
 		for (int i = 0; i < tempMotorMissionPointList.Count; i++) {
 			//判斷過私在範圍裡面就保存起來
-			if(targetParkingLot.IsParkAreaInParkingLot(tempMotorMissionPointList[i].transform)){
+			if(targetParkingLot != null && targetParkingLot.IsParkAreaInParkingLot(tempMotorMissionPointList[i].transform)){
 				availablePointList.Add(tempMotorMissionPointList[i]);
 			}
 		}
@@ -465,6 +472,7 @@ public class LevelCreator : MonoBehaviour {
 		// Every bus stop is shown first, so stops that left a lot since the last run become
 		// visible again.
 		for (int i = 0; i < motorGetOnAreaList.Count; i++) {
+			motorGetOnAreaList[i].gameObject.SetActive(true);
 			motorGetOnAreaList[i].busStopObject.SetActive(true);
 		}
 
@@ -512,7 +520,7 @@ public class LevelCreator : MonoBehaviour {
 				}
 			}
 		}
-		if(showArrow){
+		if(showArrow && CarParkGameRule.instanse.parkingLotArrow != null){
 			CarParkGameRule.instanse.parkingLotArrow.SearchEntrance();
 		}
 	}

@@ -141,6 +141,10 @@ public class CityTests
         GoUpTriger trigger = Find<GoUpTriger>();
         Input.PressKey(KeyCode.V);
         Wait(1.1f);
+        Assert.True(rule.player.activeSelf);
+        Send(trigger, "OnTriggerEnter", rule.player.GetComponent<CharacterController>());
+        Input.PressKey(KeyCode.V);
+        Wait(1.1f);
         Assert.False(rule.player.activeSelf);
         Assert.Same(trigger.car.transform, rule.followCamera.target);
         Assert.True(trigger.car.GetComponent<RCCCarControllerV2>().canControl);

@@ -65,6 +65,13 @@ public class LevelToolTests
         Assert.True(level.finalParkingLot.IsParkAreaInParkingLot(stops[3].transform));
         Assert.Equal(new[] { false, true, true, false }, stops.Select(s => s.busStopObject.activeSelf));
         Assert.False(stops[3].gameObject.activeSelf);
+
+        level = Round(3).levelCreator;
+        Named("StartStation").transform.position = new Vector3(500, 0, 500);
+        Menu(level, "CreateParkingLotLastStop");
+        Menu(level, "CreateParkingLotFirstStop");
+        Wait(0);
+        Assert.Equal(3, level.motorGetOnAreaList.Count);
     }
 
     [Theory]

@@ -102,6 +102,24 @@ public class RoundTests
         Assert.True(rule.iswin);
     }
 
+    [Fact]
+    public void WithoutAnArrowTheRoundRunsToTheEnd()
+    {
+        Load("Cover");
+        Main.Sington().GetUserData().nowlevel = 1;
+        Host.LoadScene("ingameDay");
+        Object.DestroyImmediate(Named("Arrow"));
+        Wait(0);
+        CarParkGameRule rule = CarParkGameRule.instanse;
+        BusParkMission[] stops = rule.levelCreator.motorGetOnAreaList.ToArray();
+        ParkAt(rule, stops[0].transform);
+        Wait(9);
+        ParkAt(rule, stops[1].transform);
+        Wait(12);
+        ParkAt(rule, rule.levelCreator.finalPoint.transform);
+        Assert.True(rule.iswin);
+    }
+
     [Theory]
     [InlineData(0, 0.1f)]
     [InlineData(1, 2.5f)]
@@ -123,6 +141,7 @@ public class RoundTests
         Assert.False(rule.uiCtrl.skipButton.gameObject.activeSelf);
         Assert.Equal("2/2", rule.uiCtrl.goodText.text);
         Assert.Equal(stop == 0 ? 2 : 0, rule.busRoadInfo.getOffList.Count);
+        Assert.Equal(stop == 0 ? 0 : 2, rule.busRoadInfo.hasGetOffList.Count);
     }
 
     [Fact]
