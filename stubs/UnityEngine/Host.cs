@@ -243,14 +243,14 @@ namespace UnityEngine
         {
             if ((object)obj == null || obj.destroyed) return;
             GameObject go = obj as GameObject;
-            if (go == null && !(obj is Component))
-            {
-                obj.destroyed = true;
-                return;
-            }
             if (go == null)
             {
-                Component c = (Component)obj;
+                Component c = obj as Component;
+                if (c == null)
+                {
+                    obj.destroyed = true;
+                    return;
+                }
                 Behaviour b = c as Behaviour;
                 if (b != null && Live(b)) Call(b, "OnDisable");
                 if (b != null && b.awoken) Call(b, "OnDestroy");
