@@ -290,10 +290,7 @@ public class LevelCreator : MonoBehaviour {
 	/// mission point's position and is dropped to the ground plus parkAreaUpOffset.
 	/// </summary>
 	public GameObject CreateMissionPoint(MotorMissionPoint targetPoint, GameObject targetPrefab, bool useParkAreaPosition){
-		GameObject resultObject = null;
-		if(resultObject == null){
-			resultObject = Instantiate(targetPrefab) as GameObject;
-		}
+		GameObject resultObject = Instantiate(targetPrefab);
 		resultObject.transform.rotation = targetPoint.transform.rotation;
 		if(useParkAreaPosition){
 			resultObject.transform.position = currentLevelMap.MissionPointPositionToParkAreaPosition(targetPoint);
@@ -526,10 +523,7 @@ public class LevelCreator : MonoBehaviour {
 	}
 
 	public GameObject InstantiateMissionPoint(TransformInfo targetInfo, GameObject targetPrefab){
-		GameObject resultObject = null;
-		if(resultObject == null){
-			resultObject = Instantiate(targetPrefab) as GameObject;
-		}
+		GameObject resultObject = Instantiate(targetPrefab);
 		resultObject.transform.parent = transform;
 		resultObject.transform.rotation = Quaternion.Euler(targetInfo.rotation);
 		resultObject.transform.position = targetInfo.position;
