@@ -530,13 +530,13 @@ public class CarParkGameRule : MonoBehaviour
         }
 
         int totalMoneyFromStar = 0;
-        int oldStarCount=0;
+        int newStarCount=0;
         // Only stars above the level's stored best pay out. For example, a stored best of 1, 3
         // stars now and a level money value of 100 gives 200. The best is then raised to 3, so
         // replaying for the same stars pays 0.
         if (goldStarCount > Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars)
         {
-            oldStarCount = goldStarCount - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars;
+            newStarCount = goldStarCount - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars;
             totalMoneyFromStar = (goldStarCount - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars) * Main.Sington().GetNowLevelData(level).money;
             Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars = goldStarCount;
         }
@@ -548,7 +548,7 @@ public class CarParkGameRule : MonoBehaviour
             nextLevelData.isunlcok = true;
 
         //Show BonusUI
-        uiCtrl.SetWinInfo("x"+oldStarCount, "x" + Main.Sington().GetNowLevelData(level).money, totalMoneyFromStar,
+        uiCtrl.SetWinInfo("x"+newStarCount, "x" + Main.Sington().GetNowLevelData(level).money, totalMoneyFromStar,
             "x" + (int)time + "s", "x" + timeRatio, (int)(time * timeRatio),
             "x" + GetCurrentInCarDancePeople().ToString(), "x" + goodRewardRation, GetCurrentInCarDancePeople()*goodRewardRation
             );
