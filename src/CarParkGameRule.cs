@@ -45,7 +45,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public PeoplePrefabLoader levelPeoplePrefabLoader;
 
-    public GameDataEditor.GDELevelDataData currentLevelData;
+    public GDELevelDataData currentLevelData;
 
     #endregion
     public SpecialArea[] specialAreaList;
@@ -130,7 +130,7 @@ public class CarParkGameRule : MonoBehaviour
         }
         // People are spawned from a copy of the map's loader, so the map's own loader object is
         // never used to create them.
-        levelPeoplePrefabLoader = UnityEngine.Object.Instantiate(levelCreator.currentLevelMap.peoplePrefabLoader.gameObject).GetComponent<PeoplePrefabLoader>();
+        levelPeoplePrefabLoader = Instantiate(levelCreator.currentLevelMap.peoplePrefabLoader.gameObject).GetComponent<PeoplePrefabLoader>();
 
         // The last get-on area is given 0 people. Every other area i reads peopleCount at i
         // clamped to the list's end. For example, with 5 areas and 3 counts, areas 0 to 2 use
@@ -160,7 +160,7 @@ public class CarParkGameRule : MonoBehaviour
 
         trafficCtrlCenter.playerTarget = GO.transform;
 
-        vehicleDetailControls = UnityEngine.Object.FindObjectsOfType<VehicleDetailControl>();
+        vehicleDetailControls = FindObjectsOfType<VehicleDetailControl>();
         // Every VehicleDetailControl in the scene is given this component's tuning values, so the
         // inspector values here override the per-vehicle ones.
         for (int i = 0; i < vehicleDetailControls.Length; i++)
@@ -174,7 +174,7 @@ public class CarParkGameRule : MonoBehaviour
         //left count
         if (parkingLotArrow == null)
         {
-            parkingLotArrow = UnityEngine.Object.FindObjectOfType<ParkingLotArrow>();
+            parkingLotArrow = FindObjectOfType<ParkingLotArrow>();
         }
         if (parkingLotArrow != null)
         {
@@ -246,17 +246,17 @@ public class CarParkGameRule : MonoBehaviour
 
     void ShowTip1()
     {
-        UnityEngine.Object.Instantiate(Resources.Load("Tip1"));
+        Instantiate(Resources.Load("Tip1"));
     }
 
     void ShowTip1Two()
     {
-        UnityEngine.Object.Instantiate(Resources.Load("Tip1-2"));
+        Instantiate(Resources.Load("Tip1-2"));
     }
 
     public void ShowTip2()
     {
-        UnityEngine.Object.Instantiate(Resources.Load("Tip2"));
+        Instantiate(Resources.Load("Tip2"));
     }
 
     void PlayMusic()
@@ -568,7 +568,7 @@ public class CarParkGameRule : MonoBehaviour
         // most once.
         for (int i = 0; i < allCarByIDKey.Count; i++)
         {
-            GameDataEditor.GDECarData carData;
+            GDECarData carData;
             GDEDataManager.DataDictionary.TryGetCustom(allCarByIDKey[i], out carData);
             //全部解锁的情况不显示金钱不够
             if (!carData.isunlcok && Main.Sington().GetUserData().money >= carData.money)

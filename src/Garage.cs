@@ -55,7 +55,7 @@ public class Garage : SDKComponent
         for (int a = 0; a < k.Count; a++)
         {
             GDECarData tempData;
-            GameDataEditor.GDEDataManager.DataDictionary.TryGetCustom(k[a], out tempData);
+            GDEDataManager.DataDictionary.TryGetCustom(k[a], out tempData);
             cars.Add(tempData);
         }
 
